@@ -8,6 +8,7 @@ namespace MemoPad
     using System.Collections.Generic;
     using System.Linq;
     using FirebirdSql.Data.FirebirdClient;
+    using FirebirdDb;
     using Globals;
     /// <summary>
     /// Interaction logic for dlgDbDeletedRecords.xaml
@@ -133,7 +134,7 @@ namespace MemoPad
 
             // An empty find string after trimming means "all pages", but only once the user
             // confirms. DisplayDbRecords also reads gstNewFind to decide whether to highlight.
-            gstNewFind = Globals.g.stRemoveLeadingAndTrailingSpaces(gTBxFind.Text);
+            gstNewFind = Globals.StringUtilities.stRemoveLeadingAndTrailingSpaces(gTBxFind.Text);
             if (gstNewFind == "")
             {
                 // ask if the user wants to get every record in the database
@@ -166,9 +167,9 @@ namespace MemoPad
             else
             {
                 // get the words that the user wants to find ...
-                string[] astFindWords = Globals.g.astParseString(gstNewFind, ' ');
+                string[] astFindWords = Globals.StringUtilities.astParseString(gstNewFind, ' ');
                 List<string> liststFindWords = new List<string>();
-                Globals.g.ConvertStringArrayToList(astFindWords, liststFindWords);
+                Globals.StringUtilities.ConvertStringArrayToList(astFindWords, liststFindWords);
 
                 // create a single-use list that contains lists of records that match the find words
                 List<List<string>> liststDbDeletedSingleUseResults = new List<List<string>>();
@@ -203,7 +204,7 @@ namespace MemoPad
                 giDbDeletedRecordIndexNumber = 0;
                 giDbDeletedRecordsNumberOfRecords = 0;
 
-                Globals.g.ClearRichTextBox(grtbxFlowDoc, grtbxParagraph);
+                Globals.StringUtilities.ClearRichTextBox(grtbxFlowDoc, grtbxParagraph);
                 gTBxNumOfRecords.Text = "";
                 gTBxPriority.Text = "";
                 gTBxCreatedDate.Text = "";
@@ -224,7 +225,7 @@ namespace MemoPad
         private bool boSaveDbDeletedRecordIntoMainTable()
         {
             // parse the fields from the current index value ...
-            string[] astDbDeletedResults = Globals.g.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+            string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
             string stPriority = astDbDeletedResults[0];
             string stInfo = astDbDeletedResults[1];
             string stCreatedDate = astDbDeletedResults[2];
@@ -260,7 +261,7 @@ namespace MemoPad
 
                 // get KeyID value
                 // parse the fields from the giDbDeletedRecordIndexNumber ...
-                string[] astDbDeletedResults = Globals.g.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
                 string stKeyIDValue = astDbDeletedResults[4];
 
                 // The delete uses the deleted-table key taken from field 4, not the new main-table
@@ -287,12 +288,12 @@ namespace MemoPad
         {
             if (giDbDeletedRecordIndexNumber != giDbDeletedRecordsNumberOfRecords)
             {
-                string stReturnVal = Globals.g.stMessageBoxYesNo("Do you want to permently delete?");
+                string stReturnVal = Globals.StringUtilities.stMessageBoxYesNo("Do you want to permently delete?");
                 if (stReturnVal == "yes")
                 {
                     // get KeyID value
                     // parse the fields from the giDbDeletedRecordIndexNumber ...
-                    string[] astDbDeletedResults = Globals.g.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                    string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
                     string stKeyIDValue = astDbDeletedResults[4];
 
                     if (FirebirdDatabase.boDeleteRecordUsingKeyIDValue(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstDeletedTableName, gstFieldKeyIDName, stKeyIDValue))
@@ -312,15 +313,15 @@ namespace MemoPad
            if (giDbDeletedRecordIndexNumber == giDbDeletedRecordsNumberOfRecords)
             {
                 gTBxPriority.Text = "";
-                Globals.g.ClearRichTextBox(grtbxFlowDoc, grtbxParagraph);
+                Globals.StringUtilities.ClearRichTextBox(grtbxFlowDoc, grtbxParagraph);
                 gTBxCreatedDate.Text = "";
                 gTBxModifiedDate.Text = "";
             }
             else
             {
-                string[] astDbDeletedResults = Globals.g.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
                 gTBxPriority.Text = astDbDeletedResults[0];
-                gRTbxDeletedInfo.Document = Globals.g.fldocSetRichTextBoxContent(grtbxFlowDoc, grtbxParagraph, astDbDeletedResults[1]);
+                gRTbxDeletedInfo.Document = Globals.StringUtilities.fldocSetRichTextBoxContent(grtbxFlowDoc, grtbxParagraph, astDbDeletedResults[1]);
 
                 gTBxCreatedDate.Text = astDbDeletedResults[2];
                 gTBxModifiedDate.Text = astDbDeletedResults[3];
@@ -330,16 +331,16 @@ namespace MemoPad
                 if (gstNewFind != "")
                 {
                     int iCursorPositionChange = 0;
-                    using (new Globals.g.HourGlassWaitCursor())
+                    using (new Globals.StringUtilities.HourGlassWaitCursor())
                     {
-                        Globals.g.HighlightMultipleTextInRTbx(gRTbxDeletedInfo, gstNewFind, ' ', ref iCursorPositionChange);
+                        Globals.StringUtilities.HighlightMultipleTextInRTbx(gRTbxDeletedInfo, gstNewFind, ' ', out iCursorPositionChange);
                     }
                     // A nonzero value from the highlighter moves the caret to that position; zero
                     // places it at the start.
                     if (iCursorPositionChange != 0)
-                        Globals.g.SetRichTextBoxCursor(gRTbxDeletedInfo, iCursorPositionChange);
+                        Globals.StringUtilities.SetRichTextBoxCursor(gRTbxDeletedInfo, iCursorPositionChange);
                     else
-                        Globals.g.SetCursorToStartOfRichTextBox(gRTbxDeletedInfo);
+                        Globals.StringUtilities.SetCursorToStartOfRichTextBox(gRTbxDeletedInfo);
                 }
             }
             // always show the number of the record that is displayed

@@ -12,6 +12,7 @@ namespace MemoPad
     using System.Collections.Generic;
     using System.Linq;
     using FirebirdSql.Data.FirebirdClient;
+    using FirebirdDb;
     using System.IO;
     using System.Text;
     using Globals;
@@ -54,7 +55,7 @@ namespace MemoPad
         private void SelectFile_Click(object sender, RoutedEventArgs e)
         {
             // dlg to get the import filename ...
-            string stReturnPathFile = Globals.g.stGetFilenameAndPath(".txt", "text files (*.txt)|*.txt");
+            string stReturnPathFile = Globals.StringUtilities.stGetFilenameAndPath(".txt", "text files (*.txt)|*.txt");
             gstImportTextPathFileName = stReturnPathFile;
             gTBxFileName.Text = gstImportTextPathFileName;
         }
@@ -81,14 +82,14 @@ namespace MemoPad
                 return;
 
             // delete an existing export file ...
-            if (Globals.g.boDoesFileExist(gMainWinThis.gstExportPathFilename))
+            if (Globals.StringUtilities.boDoesFileExist(gMainWinThis.gstExportPathFilename))
             {
                 // The old file is deleted first because AddFileContents is called once per record
                 // below, which suggests it adds to the file rather than replacing it.
                 File.Delete(gMainWinThis.gstExportPathFilename);
             } // end if
 
-            using (new Globals.g.HourGlassWaitCursor())
+            using (new Globals.StringUtilities.HourGlassWaitCursor())
             {   // convert liststRecords into a list that contains the record in a tab delimited format
 
                 List<string> liststTabDelimRecords = new List<string>();
@@ -99,9 +100,9 @@ namespace MemoPad
                 for (int i = 0, h = liststTabDelimRecords.Count(); i < h; i++)
                 {
                     bool boOmitLastCrLf = false;// The .txt file will have a blank line at the end ...
-                    Globals.g.AddFileContents(gMainWinThis.gstExportPathFilename, liststTabDelimRecords[i], boOmitLastCrLf);
+                    Globals.StringUtilities.AddFileContents(gMainWinThis.gstExportPathFilename, liststTabDelimRecords[i], boOmitLastCrLf);
                 } // end for
-            } // Globals.g.HourGlassWaitCursor()
+            } // Globals.StringUtilities.HourGlassWaitCursor()
 
             string stMessage = "\nDatabase exported to  \n \n  " + gMainWinThis.gstExportFilename + " \n \n  at this location  \n \n  "
                                + gMainWinThis.gstExePath + "\n";
@@ -153,7 +154,7 @@ namespace MemoPad
                 // ReadLine strips line endings, so CRLF is added back here. This restores the line
                 // breaks that were inside the info field.
                 stFileRecord += stNextLine + stCARRIAGE_RETURN_LINE_FEED;
-                if (Globals.g.boFindStringYes(stNextLine, stCHAR_0x01))
+                if (Globals.StringUtilities.boFindStringYes(stNextLine, stCHAR_0x01))
                 {   // add the record to the database
                     // Splitting on tab gives priority, info, created and modified dates. The last
                     // field still carries the delimiter and the CRLF.

@@ -32,7 +32,7 @@ namespace MemoPad
             gTBxRegistrationMsg.Text = "This copy of MemoPad is registered to\n";
             // The first line of the registration file is split on commas, and the first two fields
             // are shown. The file must hold at least two comma-separated values on that line.
-            string[] astParse = Globals.g.astGetFileFirstLineContentsParsed(@"_MemoPadRegistration.txt", ',');
+            string[] astParse = Globals.StringUtilities.astGetFileFirstLineContentsParsed(@"_MemoPadRegistration.txt", ',');
             this.gTBxRegistrationMsg.Text += astParse[0] + " " + astParse[1] + "\n";
             gTBxRegistrationMsg.Text += "\nTo register your copy, select Help (menu) -> Register";
         }

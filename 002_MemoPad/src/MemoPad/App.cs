@@ -1,0 +1,21 @@
+namespace MemoPad
+{
+    using System.Text;
+    using System.Windows;
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            // The import reads Windows-1252 and StringUtilities reads code page 850; .NET knows
+            // neither until this provider is registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
+            new MainWindow().Show();
+        }
+    }
+}
