@@ -212,9 +212,13 @@ namespace MemoPad
             }
         }
 
+        /// <summary>
+        /// Orders the pages by priority, lowest first. Each entry starts with the priority field,
+        /// and the ordinal compare puts the tab after it before any further character.
+        /// </summary>
         private void SortDbRecords()
         {
-
+            gliststDbDeletedResultsTabDelim.Sort(string.CompareOrdinal);
         }
 
         /// <summary>
