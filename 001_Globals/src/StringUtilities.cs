@@ -1103,8 +1103,8 @@ namespace Globals
         public static char cRandomAlphabet(string stUpperLowerCase) {
             int iNum;
             char cChar;
-            // Picks numbers 1 to 25, so 'z' is never returned.
-            iNum = iRandomNum(1, 26);
+            // Picks numbers 1 to 26, 'a' to 'z': the upper bound of iRandomNum is exclusive.
+            iNum = iRandomNum(1, 27);
             cChar = cConvertNumberToAlphabet(iNum);
             stUpperLowerCase = stUpperLowerCase.ToLower();
             if (stUpperLowerCase == "upper" || stUpperLowerCase == "upper")
@@ -1291,9 +1291,8 @@ namespace Globals
 
         public static ushort uiConvertByteMsbLsbToUInt(byte[] abyBuf, int iLocation) {
             ushort ui = 0;
-            // Returns 0 only when iLocation is past the end. iLocation equal to the last index
-            // still reaches iLocation+1.
-            if (abyBuf.Length > iLocation) {
+            // Returns 0 unless both bytes, at iLocation and iLocation+1, are in the buffer.
+            if (abyBuf.Length > iLocation + 1) {
                 SwapBytes(abyBuf, iLocation);
                 ui = BitConverter.ToUInt16(abyBuf, iLocation);
                 SwapBytes(abyBuf, iLocation);
@@ -2187,9 +2186,9 @@ namespace Globals
 
                 char[] stBuffer = null;
                 while (srFile.Peek() >= 0) {
-                    // The counter is tested before it is incremented, so at most iNumOfChars+1
+                    // The counter is tested before it is incremented, so at most iNumOfChars
                     // characters are read.
-                    if (iReadCounter++ > iNumOfChars)  break;
+                    if (iReadCounter++ >= iNumOfChars)  break;
                     stBuffer = new char[iNumCharsToRead];
                     srFile.Read(stBuffer, 0, iNumCharsToRead);
                     stFileContents = stFileContents + new string(stBuffer);
