@@ -97,7 +97,8 @@ namespace MemoPad.Tests
             string stDb = stNewDb("FINDALL");
             stAdd(stDb, "MAIN", "5", "Grüße\r\nline two", "created", "modified");
             string stKeyIDValue;
-            FirebirdDatabase.boAddRecord(gstFirebirdDllPath, stDb, stUSER, stPASSWORD, "MAIN", "fstPriority, fstInfo", "fiKeyID", new List<string> { "1", "no dates" }, out stKeyIDValue);
+            Assert.False(FirebirdDatabase.boAddRecord(gstFirebirdDllPath, stDb, stUSER, stPASSWORD, "MAIN", "fstPriority, fstInfo", "fiKeyID",
+                new List<string> { "1", "no dates" }, out stKeyIDValue));
 
             List<List<string>> listliststResults = FindAll(stDb, "MAIN");
 
