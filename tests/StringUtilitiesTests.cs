@@ -2,6 +2,7 @@ namespace MemoPad.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -85,6 +86,9 @@ namespace MemoPad.Tests
         public void AlphanumericSortOrdersByLengthThenText()
         {
             Assert.Equal(new[] { "a2", "b1", "a10" }, StringUtilities.astSortAlphanumeric(new[] { "a10", "b1", "a2" }));
+            // more lengths than values: the longest is still reached
+            Assert.Equal(new[] { "a", "abc" }, StringUtilities.astSortAlphanumeric(new[] { "abc", "a" }));
+            Assert.Equal(new[] { "a\t1", "abc\t2" }, StringUtilities.astSortAlphanumericParsed(new[] { "abc\t2", "a\t1" }, '\t'));
         }
 
         [Fact]
@@ -105,6 +109,12 @@ namespace MemoPad.Tests
             Assert.Equal(new[] { 6, 4, 2015 }, StringUtilities.aiConvertDd_Mmm_YyyyToIntArray("6-Apr-2015"));
             Assert.Equal("6-Apr-2015", StringUtilities.stConvertDd_Mmm_YyToDd_Mmm_Yyyy("6-Apr-15", '-'));
             Assert.Equal("... Invalid Start Date: 1553", StringUtilities.stConvertIntTwoDigitYearWeekToDateOfWeek(1553, "Start", 0));
+
+            CultureInfo cultureBefore = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            string stWeekStart = StringUtilities.stConvertIntYearIntWeekToDateOfWeek(2015, 52);
+            CultureInfo.CurrentCulture = cultureBefore;
+            Assert.Equal("12/20/2015", stWeekStart);
         }
 
         [Fact]
@@ -137,13 +147,13 @@ namespace MemoPad.Tests
         {
             string stRtfFile = stTempFile();
 
-            using (StreamReader srText = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes("plain\n<Red>alarm}\nnext\n"))))
+            using (StreamReader srText = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes("C:\\{plain}\n<Red>alarm}\nnext\n"))))
             using (StreamWriter swRtf = new StreamWriter(stRtfFile))
                 StringUtilities.ConvertTxtToRtf(srText, swRtf);
 
             string[] astLines = File.ReadAllLines(stRtfFile);
             Assert.StartsWith("{\\rtf1", astLines[0]);
-            Assert.Equal(new[] { "{\\pard plain \\par}", "{\\pard \\cf2 \\b \\fs22 alarm \\par}", "{\\pard \\cf2 \\b \\fs22 next \\par}", "}" },
+            Assert.Equal(new[] { "{\\pard C:/plain \\par}", "{\\pard \\cf2 \\b \\fs22 alarm \\par}", "{\\pard \\cf2 \\b \\fs22 next \\par}", "}" },
                          astLines.Skip(astLines.Length - 4));
             File.Delete(stRtfFile);
         }

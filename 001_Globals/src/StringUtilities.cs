@@ -209,9 +209,7 @@ namespace Globals
 
         public static int iConvertTextBoxToInt(TextBox TBxValue) {
             int iValue;
-            // Double.TryParse accepts values such as "1.5" that Int32.Parse then rejects, so such
-            // input throws instead of returning 0.
-            if (boValidNumberReturnsTrue(TBxValue.Text.ToString()) == true) {
+            if (Int32.TryParse(TBxValue.Text, out iValue) == true) {
                 iValue = Int32.Parse(TBxValue.Text);
             }
             else {
@@ -364,12 +362,12 @@ namespace Globals
             //  The purpose of this function is to remove the combodevice parameters so that combodevices can be rearranged.
 
             foreach (var item in liststValues) {
-                string[] stItem = astParseString(item, '\t');
+                string[] stItem = astParseString(item, cDelim);
                 string stItems = "";
 
                 for (int i = 1; i < stItem.Count(); i++)
-                    stItems += stItem[i] + "\t";
-                liststModifiedValues.Add(stRemoveLastChar(stItems));
+                    stItems += stItem[i] + cDelim;
+                liststModifiedValues.Add(stItems == "" ? stItems : stRemoveLastChar(stItems));
             }
         }
 
@@ -1009,7 +1007,7 @@ namespace Globals
 
             iLoop = iShortest;
 
-            for (int j2 = 0; j2 < astValue.Length; j2++) {
+            for (int j2 = 0; j2 <= iLargest - iShortest; j2++) {
                 for (int j3 = 0; j3 < astValue.Length; j3++) {
                     if (astValue[j3].Length == iLoop)
                         liststReturnValues.Add(astValue[j3]);
@@ -1070,7 +1068,7 @@ namespace Globals
 
             int iLoop = iShortest;
 
-            for (int j2 = 0; j2 < astLetter.Length; j2++) {
+            for (int j2 = 0; j2 <= iLargest - iShortest; j2++) {
                 for (int j3 = 0; j3 < astLetter.Length; j3++) {
                     if (astLetter[j3].Length == iLoop)
                         dictionary.Add(astLetter[j3], astNum[j3]);
@@ -1546,9 +1544,16 @@ namespace Globals
             while (!srTempRtf.EndOfStream) {
                 stLine = srTempRtf.ReadLine();
 
-                // Closing braces are removed before the tag is searched for, so text like
+                // Braces are removed before the tag is searched for, so text like
                 // "<Red>a}b" becomes "ab".
                 stLine = stRemoveChars(stLine, '}');
+                stLine = stRemoveChars(stLine, '{');
+                // Backslashes in the text are turned into forward slashes, so the text cannot
+                // start an RTF control word.
+                string[] stWords = stLine.Split('\\');
+                stLine = stWords[0];
+                for (int i = 1; i < stWords.Length; i++)
+                    stLine = stLine + "/" + stWords[i];
 
                 // Find color code text
                 int colorCodeIdx = stLine.IndexOf(">");
@@ -1558,12 +1563,6 @@ namespace Globals
                 if (colorCodeIdx > 0) {                                 // <Black>Red:
                     stColorCode = stLine.Substring(1, colorCodeIdx - 1);   // Black
                     stLine = stLine.Substring(colorCodeIdx + 1, (stLine.Length - (colorCodeIdx + 1)));    // Red:
-                    // Backslashes in the text are turned into forward slashes, so the text cannot
-                    // start an RTF control word.
-                    string[] stWords = stLine.Split('\\');
-                    stLine = stWords[0];
-                    for (int i = 1; i < stWords.Length; i++)
-                        stLine = stLine + "/" + stWords[i];
 
                     string stFontSize;
                     // RTF \fs is measured in half-points, so point size 11 becomes \fs22. Sizes
@@ -2040,10 +2039,9 @@ namespace Globals
             if (iWeek > 1)
                 tempDT = tempDT.AddDays((((iWeek - 1) * 7) + interval));
 
-            // Jan 1, 2015 displays: 1/1/2015 12:00:00 AM
-            // The single digit date mess up deciphering the week of year
+            // Jan 1, 2015 displays: 1/1/2015 12:00:00 AM, so only the date part is returned
 
-            return tempDT.ToString().Substring(0, 9);      //  Jan 1, 2015
+            return tempDT.ToShortDateString();      //  1/1/2015
         }
 
         // Code to open or create a file, then write to it --------------------
