@@ -11,8 +11,8 @@ namespace MemoPad
         {
             base.OnStartup(e);
 
-            // The import reads Windows-1252 and StringUtilities reads code page 850; .NET knows
-            // neither until this provider is registered.
+            // StringUtilities reads code page 850, which .NET knows only once this provider is
+            // registered.
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
             new MainWindow().Show();

@@ -78,6 +78,21 @@ namespace MemoPad
                 liststRecordsTabDelim.Add(string.Join("\t", liststRecord));
         }
 
+        /// <summary>
+        /// Splits a tab-joined page into its five fields. The page text may hold tabs itself, so
+        /// what lies between the priority and the last three fields is joined back into the text.
+        /// </summary>
+        public static string[] astParseTabDelimRecord(string stRecordTabDelim)
+        {
+            List<string> liststFields = StringUtilities.astParseString(stRecordTabDelim, '\t').ToList();
+            while (liststFields.Count > 5)
+            {
+                liststFields[1] += "\t" + liststFields[2];
+                liststFields.RemoveAt(2);
+            }
+            return liststFields.ToArray();
+        }
+
         /* ****************************** menu events *********************************** */
 
         private void gMNuFind_Click(object sender, RoutedEventArgs e)
@@ -201,7 +216,7 @@ namespace MemoPad
             }
             else
             {
-                string[] astDbResults = StringUtilities.astParseString(gliststDbResultsTabDelim[giDbRecordIndexNumber], '\t');
+                string[] astDbResults = astParseTabDelimRecord(gliststDbResultsTabDelim[giDbRecordIndexNumber]);
                 stKeyIDValue = astDbResults[4];
                 liststValues = new List<string> { gTBxPriority.Text, stInfo, astDbResults[2], stNow };
                 if (FirebirdDatabase.boModifyRecordUsingKeyIDValue(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstTableMain,
@@ -223,7 +238,7 @@ namespace MemoPad
             if (giDbRecordIndexNumber == giDbNumberOfRecords)
                 return;
 
-            string[] astDbResults = StringUtilities.astParseString(gliststDbResultsTabDelim[giDbRecordIndexNumber], '\t');
+            string[] astDbResults = astParseTabDelimRecord(gliststDbResultsTabDelim[giDbRecordIndexNumber]);
             string stDeletedKeyIDValue;
             if (FirebirdDatabase.boAddRecord(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstTableDeleted,
                                              gstFieldNameWithoutKeyIDNameCommaDelim, gstFieldNameKeyID, astDbResults.Take(4).ToList(), out stDeletedKeyIDValue))
@@ -250,7 +265,7 @@ namespace MemoPad
             }
             else
             {
-                string[] astDbResults = StringUtilities.astParseString(gliststDbResultsTabDelim[giDbRecordIndexNumber], '\t');
+                string[] astDbResults = astParseTabDelimRecord(gliststDbResultsTabDelim[giDbRecordIndexNumber]);
                 gTBxRecordNum.Text = (giDbRecordIndexNumber + 1).ToString();
                 gTBxPriority.Text = astDbResults[0];
                 gRTbxInfo.Document = StringUtilities.fldocSetRichTextBoxContent(grtbxFlowDoc, grtbxParagraph, astDbResults[1]);

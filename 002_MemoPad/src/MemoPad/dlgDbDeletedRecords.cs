@@ -131,6 +131,8 @@ namespace MemoPad
         private void FindDbRecords()
         {
             gliststDbDeletedResultsTabDelim.Clear();
+            giDbDeletedRecordIndexNumber = 0;
+            giDbDeletedRecordsNumberOfRecords = 0;
 
             // An empty find string after trimming means "all pages", but only once the user
             // confirms. DisplayDbRecords also reads gstNewFind to decide whether to highlight.
@@ -229,7 +231,7 @@ namespace MemoPad
         private bool boSaveDbDeletedRecordIntoMainTable()
         {
             // parse the fields from the current index value ...
-            string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+            string[] astDbDeletedResults = MainWindow.astParseTabDelimRecord(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber]);
             string stPriority = astDbDeletedResults[0];
             string stInfo = astDbDeletedResults[1];
             string stCreatedDate = astDbDeletedResults[2];
@@ -265,7 +267,7 @@ namespace MemoPad
 
                 // get KeyID value
                 // parse the fields from the giDbDeletedRecordIndexNumber ...
-                string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                string[] astDbDeletedResults = MainWindow.astParseTabDelimRecord(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber]);
                 string stKeyIDValue = astDbDeletedResults[4];
 
                 // The delete uses the deleted-table key taken from field 4, not the new main-table
@@ -297,7 +299,7 @@ namespace MemoPad
                 {
                     // get KeyID value
                     // parse the fields from the giDbDeletedRecordIndexNumber ...
-                    string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                    string[] astDbDeletedResults = MainWindow.astParseTabDelimRecord(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber]);
                     string stKeyIDValue = astDbDeletedResults[4];
 
                     if (FirebirdDatabase.boDeleteRecordUsingKeyIDValue(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstDeletedTableName, gstFieldKeyIDName, stKeyIDValue))
@@ -323,7 +325,7 @@ namespace MemoPad
             }
             else
             {
-                string[] astDbDeletedResults = Globals.StringUtilities.astParseString(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber], '\t');
+                string[] astDbDeletedResults = MainWindow.astParseTabDelimRecord(gliststDbDeletedResultsTabDelim[giDbDeletedRecordIndexNumber]);
                 gTBxPriority.Text = astDbDeletedResults[0];
                 gRTbxDeletedInfo.Document = Globals.StringUtilities.fldocSetRichTextBoxContent(grtbxFlowDoc, grtbxParagraph, astDbDeletedResults[1]);
 

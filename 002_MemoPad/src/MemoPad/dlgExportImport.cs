@@ -143,8 +143,8 @@ namespace MemoPad
         private void ImportToDb()
         {
             // Read the import file one record at a time ...
-            Encoding GermanEncoding = Encoding.GetEncoding("Windows-1252");
-            StreamReader stReader = new StreamReader(gstImportTextPathFileName, GermanEncoding);
+            // The export writes the file as UTF-8, StreamWriter's default, so it is read the same way.
+            using StreamReader stReader = new StreamReader(gstImportTextPathFileName, Encoding.UTF8);
 
             List<string> liststFileContents = new List<string>();
             string stFileRecord = "";
@@ -156,16 +156,14 @@ namespace MemoPad
                 stFileRecord += stNextLine + stCARRIAGE_RETURN_LINE_FEED;
                 if (Globals.StringUtilities.boFindStringYes(stNextLine, stCHAR_0x01))
                 {   // add the record to the database
-                    // Splitting on tab gives priority, info, created and modified dates. The last
-                    // field still carries the delimiter and the CRLF.
-                    ParseStringToListst(stFileRecord, cCHAR_TAB, liststFileContents);
+                    // Splitting on tab gives priority, info, created and modified dates and the key
+                    // ID. The last field still carries the delimiter and the CRLF.
+                    liststFileContents.AddRange(MainWindow.astParseTabDelimRecord(stFileRecord));
 
-                    // if the AddRecord has an error, end the loop
+                    // if the AddRecord has an error, end the import: boAddRecord has shown it
                     if (boAddDbRecordImported(liststFileContents))
                     {
-                        // On the first failed insert the import stops, but "Done" is still shown
-                        // afterwards.
-                        break;
+                        return;
                     } // end if
                     stFileRecord = "";
                     liststFileContents.Clear();
