@@ -209,10 +209,7 @@ namespace Globals
 
         public static int iConvertTextBoxToInt(TextBox TBxValue) {
             int iValue;
-            if (Int32.TryParse(TBxValue.Text, out iValue) == true) {
-                iValue = Int32.Parse(TBxValue.Text);
-            }
-            else {
+            if (Int32.TryParse(TBxValue.Text, out iValue) == false) {
                 MessageBox.Show("An invalid entry in the TextBox");
                 iValue = 0;
             }

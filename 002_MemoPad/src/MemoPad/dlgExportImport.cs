@@ -198,14 +198,6 @@ namespace MemoPad
                 return true;
             return false;
         }
-
-        private static void ParseStringToListst(string stValue, Char cParse, List<string> liststStringParsed)
-        {
-            string[] astStringParse;
-            astStringParse = stValue.Split(cParse);
-            for (short ii = 0; ii < astStringParse.Count(); ii++)
-                liststStringParsed.Add(astStringParse[ii]);
-        }
     }
 
 }
