@@ -252,7 +252,7 @@ namespace FirebirdDb
             return boErr;
         }
         public static bool boFindNewestRecords(string stFirebirdDllPath, string stDbPathFilename, string stUserID, string stPassword,
-                                                string stTableName, string fstKeyID, string stNumOfRecordsToRetrieve, List<List<string>> listliststFindAllRecordResults)
+                                                string stTableName, string stFieldKeyIDName, string stNumOfRecordsToRetrieve, List<List<string>> listliststFindAllRecordResults)
         {
             bool boErr = false;
             int iNumOfRecordsToRetrieve;
@@ -281,7 +281,7 @@ namespace FirebirdDb
                         // DESC". "Newest" means the highest key, so this relies on keys growing
                         // with each insert.
                         string sqlString = "SELECT FIRST " + iNumOfRecordsToRetrieve.ToString() + " * FROM "         // Get "numOfRecords" records newest
-                            + stTableName + " ORDER BY " + fstKeyID + " DESC";                            // KeyID must be of integer type
+                            + stTableName + " ORDER BY " + stFieldKeyIDName + " DESC";                            // KeyID must be of integer type
                         using (FbCommand fbCommand = new FbCommand(sqlString, fbConn))
                         {
                             FbDataReader fbReader = fbCommand.ExecuteReader();

@@ -238,14 +238,14 @@ namespace MemoPad
             string stModifiedDate = astDbDeletedResults[3];
 
             // fill in the main record ...
-            List<string> arMainDbRecord = new List<string>();
-            arMainDbRecord.Add(stPriority);
-            arMainDbRecord.Add(stInfo);
-            arMainDbRecord.Add(stCreatedDate);
-            arMainDbRecord.Add(stModifiedDate);
+            List<string> liststMainDbRecord = new List<string>();
+            liststMainDbRecord.Add(stPriority);
+            liststMainDbRecord.Add(stInfo);
+            liststMainDbRecord.Add(stCreatedDate);
+            liststMainDbRecord.Add(stModifiedDate);
 
-            string stKeyIDValue3;
-            if (FirebirdDatabase.boAddRecord(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstMainTableName, gstFieldNamesCommaDelimitedWithoutKeyIDName, gstFieldKeyIDName, arMainDbRecord, out stKeyIDValue3))
+            string stKeyIDValue;
+            if (FirebirdDatabase.boAddRecord(gstFirebirdDllPath, gstDbPathFilename, gstUserID, gstPassword, gstMainTableName, gstFieldNamesCommaDelimitedWithoutKeyIDName, gstFieldKeyIDName, liststMainDbRecord, out stKeyIDValue))
                 return true;
 
             return false;

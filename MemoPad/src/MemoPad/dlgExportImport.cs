@@ -38,7 +38,7 @@ namespace MemoPad
         /// character through stCHAR_0x01, so the two constants must stay equal.
         /// </summary>
         public const string stPAGE_DELIM = "\u0001";
-        public const Char cCHAR_TAB = (char)9;
+        public const Char cCHAR_TAB = '\t';
         public const string stCARRIAGE_RETURN_LINE_FEED = "\r\n";
 
         public dlgExportImport(MainWindow MainWinThis)
@@ -193,8 +193,8 @@ namespace MemoPad
             liststDbValueExport.Add(stCreatedDateFieldValue);
             liststDbValueExport.Add(stModifiedDateFieldValue);
 
-            string stKeyIDValue3;
-            if (FirebirdDatabase.boAddRecord(gMainWinThis.gstFirebirdDllPath, gMainWinThis.gstDbPathFilename, gMainWinThis.gstUserID, gMainWinThis.gstPassword, gMainWinThis.gstTableMain, gMainWinThis.gstFieldNameWithoutKeyIDNameCommaDelim, gMainWinThis.gstFieldNameKeyID, liststDbValueExport, out stKeyIDValue3))
+            string stKeyIDValue;
+            if (FirebirdDatabase.boAddRecord(gMainWinThis.gstFirebirdDllPath, gMainWinThis.gstDbPathFilename, gMainWinThis.gstUserID, gMainWinThis.gstPassword, gMainWinThis.gstTableMain, gMainWinThis.gstFieldNameWithoutKeyIDNameCommaDelim, gMainWinThis.gstFieldNameKeyID, liststDbValueExport, out stKeyIDValue))
                 return true;
             return false;
         }

@@ -8,15 +8,15 @@ namespace MemoPad
     /// </summary>
     public partial class dlgHelpAbout : Window
     {
-        private string gstAccdbPathFilename;
+        private string gstDbPathFilename;
 
         /// <summary>
         /// The path is stored but never read in this class.
         /// </summary>
-        public dlgHelpAbout(string stAccdbPathFilename)
+        public dlgHelpAbout(string stDbPathFilename)
         {
             InitializeComponent();
-            gstAccdbPathFilename = stAccdbPathFilename;
+            gstDbPathFilename = stDbPathFilename;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
