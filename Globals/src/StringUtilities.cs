@@ -449,13 +449,13 @@ namespace Globals
 
         // Procedures to convert list values that were converted from Buffer Byte arrays ----------------------
         public static ushort uiConvertListstLsbMsbToUInt(List<string> liststValue, short idx) {
-            string s1a = liststValue[idx];
-            string s1b = liststValue[idx + 1];
+            string stLsb = liststValue[idx];
+            string stMsb = liststValue[idx + 1];
 
             byte[] input = new byte[2];
 
-            input[0] = Convert.ToByte(s1a, 16);
-            input[1] = Convert.ToByte(s1b, 16);
+            input[0] = Convert.ToByte(stLsb, 16);
+            input[1] = Convert.ToByte(stMsb, 16);
 
             ushort uiValue = uiConvertByteLsbMsbToUInt(input, 0);
             return uiValue;
@@ -465,13 +465,13 @@ namespace Globals
         /// The entry at idx is the high byte, so "12","34" gives 0x1234.
         /// </summary>
         public static ushort uiConvertListstMsbLsbToUInt(List<string> liststValue, short idx) {
-            string s1a = liststValue[idx];
-            string s1b = liststValue[idx + 1];
+            string stMsb = liststValue[idx];
+            string stLsb = liststValue[idx + 1];
 
             byte[] input = new byte[2];
 
-            input[0] = Convert.ToByte(s1a, 16);
-            input[1] = Convert.ToByte(s1b, 16);
+            input[0] = Convert.ToByte(stMsb, 16);
+            input[1] = Convert.ToByte(stLsb, 16);
 
             ushort uiValue = uiConvertByteMsbLsbToUInt(input, 0);
             return uiValue;
@@ -519,10 +519,10 @@ namespace Globals
         }
 
         /// <summary>
-        /// Left-pads each part to at least iNumOfCharsToRemove characters: "2,3,44" with width 2
+        /// Left-pads each part to at least iNumOfDigits characters: "2,3,44" with width 2
         /// gives "02,03,44". An empty input gives zeros.
         /// </summary>
-        public static string stChangeNumberStringToXDigits(string stValue, char cParseChar, int iNumOfCharsToRemove) {
+        public static string stChangeNumberStringToXDigits(string stValue, char cParseChar, int iNumOfDigits) {
             // This function changes a string of numbers to "2" format ... i.e. 02 03 44
 
             string[] Values = astParseString(stValue, cParseChar);
@@ -532,8 +532,8 @@ namespace Globals
 
             stValue = "";
             for (int i = 0; i < Values.Count(); i++) {
-                int len = Values[i].Count(); ;
-                for (int j = len; j < iNumOfCharsToRemove; j++) {
+                int len = Values[i].Count();
+                for (int j = len; j < iNumOfDigits; j++) {
                     Values[i] = "0" + Values[i];
                 }
                 stValue += Values[i] + cParseChar;
@@ -900,8 +900,8 @@ namespace Globals
             if (stValue.Contains(","))
                 return false;
 
-            double iValue;
-            bool boReturnResult = Double.TryParse(stValue, out iValue);
+            double dValue;
+            bool boReturnResult = Double.TryParse(stValue, out dValue);
 
             if (!boReturnResult) {
                 if (stValue == ".")
@@ -913,8 +913,8 @@ namespace Globals
 
         public static bool boValidNumberReturnsTrue(string stValue) {
             // This function checks for ints and doubles (not decimals)
-            double iValue;
-            bool boReturnResult = Double.TryParse(stValue, out iValue);
+            double dValue;
+            bool boReturnResult = Double.TryParse(stValue, out dValue);
             return boReturnResult;
         }
 
@@ -1120,11 +1120,11 @@ namespace Globals
         /// </summary>
         public static char cConvertNumberToAlphabet(int iNum) {
             iNum--;
-            char iAlpha = 'a';
+            char cAlpha = 'a';
 
             for (int i = 0; i < iNum; i++)
-                iAlpha++;
-            return iAlpha;
+                cAlpha++;
+            return cAlpha;
         }
 
         public static int iRoundIntDivisor(int iNum, int iDivisor) {
@@ -1132,8 +1132,8 @@ namespace Globals
             double dNum;
             double dDivisor;
 
-            dNum = (double)iNum;
-            dDivisor = (double)iDivisor;
+            dNum = iNum;
+            dDivisor = iDivisor;
             // Math.Round rounds halves to even: 5/2 gives 2 and 7/2 gives 4.
             iAnswer = (int)Math.Round(dNum / dDivisor);
 
@@ -1367,7 +1367,7 @@ namespace Globals
         /// Pads only to two digits, so a character above 0xFF gives three or four hex digits.
         /// </summary>
         public static string stConvertCharToHexString(char cValue) {
-            int iValue = (int)cValue;
+            int iValue = cValue;
             string stHexOut = string.Format("{0:X}", iValue);
             if (stHexOut.Count() < 2)
                 stHexOut = "0" + stHexOut;
@@ -1430,19 +1430,19 @@ namespace Globals
                 stValue = char.ConvertFromUtf32(iAsciiNum);
             else {
                 switch (iAsciiNum) {
-                    case (int)0:
+                    case 0:
                         stValue = "nul";
                         break;
 
-                    case (int)0x0A:
+                    case 0x0A:
                         stValue = "lf";
                         break;
 
-                    case (int)0x0D:
+                    case 0x0D:
                         stValue = "cr";
                         break;
 
-                    case (int)0x20:
+                    case 0x20:
                         stValue = " ";
                         break;
 
@@ -2076,9 +2076,9 @@ namespace Globals
         public static void CreateFileSetContents(string stFilename, string stContents) {
             try {
                 // Overwrites any existing file. The content is followed by a line ending.
-                StreamWriter sw2 = new StreamWriter(stFilename);    // writes a new file - NOT appended!!!
-                sw2.WriteLine(stContents);
-                sw2.Close();
+                StreamWriter swFile = new StreamWriter(stFilename);    // writes a new file - NOT appended!!!
+                swFile.WriteLine(stContents);
+                swFile.Close();
             }
             catch (Exception e) {
                  MessageBox.Show(e.Message);
@@ -2090,8 +2090,8 @@ namespace Globals
         }
 
         public static string[] astGetFileFirstLineContentsParsed(string stParamsFilename, char cParseChar) {
-            string stFilename = stOpenFileGetFirstLineContentsCloseFile(stParamsFilename);
-            return astParseString(stFilename, cParseChar);
+            string stLine = stOpenFileGetFirstLineContentsCloseFile(stParamsFilename);
+            return astParseString(stLine, cParseChar);
         }
 
         // Used in file selection dialoges
@@ -2235,13 +2235,13 @@ namespace Globals
         public static void AddFileContents(string stFilename, string stContents, bool boFlagAppendLfCr) {
             try {
                 // Opens the file in append mode and creates it if it is missing.
-                StreamWriter sw2 = new StreamWriter(stFilename, true);    // true -- adds text to existing file
+                StreamWriter swFile = new StreamWriter(stFilename, true);    // true -- adds text to existing file
 
                 if (boFlagAppendLfCr)
-                    sw2.WriteLine(stContents);
+                    swFile.WriteLine(stContents);
                 else
-                    sw2.Write(stContents);
-                sw2.Close();
+                    swFile.Write(stContents);
+                swFile.Close();
             }
             catch (Exception e) {
                 MessageBox.Show(e.Message);
@@ -2253,9 +2253,9 @@ namespace Globals
                 // The old file is deleted before the new one is written, so a failure in between
                 // leaves no file at all.
                 File.Delete(stFilename);      // USE VERY CAREFULLY!!!!!!!!!!!!
-                StreamWriter sw2 = new StreamWriter(stFilename);
-                sw2.WriteLine(stContents);
-                sw2.Close();
+                StreamWriter swFile = new StreamWriter(stFilename);
+                swFile.WriteLine(stContents);
+                swFile.Close();
             }
             catch (Exception e) {
                 MessageBox.Show(e.Message);
