@@ -1,5 +1,5 @@
 //-----------------------------------------------------------------
-//  dlgExportImport.xaml.cs   (C-sharp c-Sharp CSharp)
+//  dlgExportImport.cs   (C-sharp c-Sharp CSharp)
 //  MemoPad   Perform export and import operations
 // rev 200123 implemented updated db routines
 //-----------------------------------------------------------------
